@@ -750,7 +750,7 @@ public sealed class RadioAltimeterForm : Form
                     if (coefficients == null)
                         initializeSpline();
 
-                    temp = sadapt1_slider.Value;
+                    temp = pass_alt_slider.Value;
                     temp2 = MemoryMap.FlightData.data.DHBugLow;
 
                     // Converts the raw bug value through the first table. Rounding to two decimals
@@ -761,7 +761,7 @@ public sealed class RadioAltimeterForm : Form
                     {
                         pass_alt_slider.Value = temp2;
                     }
-                    temp = sadapt2_slider.Value;
+                    temp = pilotBug_slider.Value;
                     temp2 = MemoryMap.FlightData.data.DHBugHigh;
                     temp2 = Utility.Spline.getNewSpline(lowCoordValue, simulatedCMD2CoordValue, lowCoefficients, temp2);
                     temp2 = Math.Round(temp2, 2, MidpointRounding.AwayFromZero);
@@ -772,7 +772,7 @@ public sealed class RadioAltimeterForm : Form
                 }
                 else
                 {
-                    temp = sadapt1_slider.Value;
+                    temp = pass_alt_slider.Value;
                     temp2 = MemoryMap.FlightData.data.DHBugPilot;
                     if (temp2 != temp)
                     {
