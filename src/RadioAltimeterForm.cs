@@ -891,12 +891,12 @@ public sealed class RadioAltimeterForm : Form
         // removed.
         if ((string.Compare(element1.Name, "Ref") == 0) || (string.Compare(element1.Name, "hre") == 0) || (string.Compare(element1.Name, "ref find") == 0))
         {
-            indicatorWidget1.ContextMenu = null;
+            indicatorWidget1.ContextMenuStrip = null;
             this.Cursor = Cursors.Hand;
         }
         else
         {
-            indicatorWidget1.ContextMenu = this.ContextMenu;
+            indicatorWidget1.ContextMenuStrip = InstrumentSettings.lockInstrument ? null : menuStrip;
             this.Cursor = Cursors.Default;
         }
     }
