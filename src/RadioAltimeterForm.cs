@@ -996,7 +996,7 @@ public sealed class RadioAltimeterForm : Form
         this.alwaysLockPositionMenuItem.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
         this.alwaysLockPositionMenuItem.Name = "key18";
         this.alwaysLockPositionMenuItem.Size = new System.Drawing.Size(185, 22);
-        this.alwaysLockPositionMenuItem.Text = "Hide 100 ft Stepping";
+        this.alwaysLockPositionMenuItem.Text = "Lock Position";
         this.alwaysLockPositionMenuItem.ToolTipText = "Show and hide the elements on the widget";
         this.alwaysLockPositionMenuItem.CheckedChanged += new System.EventHandler(this.alwaysLockPositionMenuItem_CheckedChanged);
         this.alwaysLockPositionMenuItem.Click += new System.EventHandler(this.alwaysLockPositionMenuItem_Click);
