@@ -21,6 +21,16 @@ public class GaugeTests
         MemoryMap.MiscData.write();
     }
 
+    static string lights(Gauge gauge)
+    {
+        return gauge.Value("SADAP1Light") + " " + gauge.Value("SADAP2Light");
+    }
+
+    static string digits(Gauge gauge)
+    {
+        return string.Concat(gauge.Value("Hundreds1"), gauge.Value("Tens1"), gauge.Value("Units1"), gauge.Value("Hundreds2"));
+    }
+
     static void press(string key)
     {
         MemoryMap.ButtonData.data.ButtonPressed = key;
@@ -83,12 +93,12 @@ public class GaugeTests
             Assert.Equal(123.4, gauge.Value("Hundreds"), 6);
             gauge.Tick();
             Assert.Equal(1234, gauge.Value("Hundreds"), 6);
-            Assert.Equal(new double[] { 1, 2, 3, 4 }, new[] { gauge.Value("Hundreds1"), gauge.Value("Tens1"), gauge.Value("Units1"), gauge.Value("Hundreds2") });
+            Assert.Equal("1234", digits(gauge));
 
             MemoryMap.FlightData.data.RadioAltPilot = 57;
             MemoryMap.FlightData.write();
             gauge.Tick();
-            Assert.Equal(new double[] { 0, 0, 5, 7 }, new[] { gauge.Value("Hundreds1"), gauge.Value("Tens1"), gauge.Value("Units1"), gauge.Value("Hundreds2") });
+            Assert.Equal("0057", digits(gauge));
         }
     }
 
@@ -129,21 +139,18 @@ public class GaugeTests
             MemoryMap.FlightData.data.RadioAltPilot = 100;
             MemoryMap.FlightData.write();
             gauge.Tick();
-            Assert.Equal(0, gauge.Value("SADAP1Light"));
-            Assert.Equal(0, gauge.Value("SADAP2Light"));
+            Assert.Equal("0 0", lights(gauge));
 
             MemoryMap.AcfSystemsData.data.Battery2PowerOn = 1;
             MemoryMap.AcfSystemsData.write();
             gauge.Tick();
-            Assert.Equal(1, gauge.Value("SADAP1Light"));
-            Assert.Equal(1, gauge.Value("SADAP2Light"));
+            Assert.Equal("1 1", lights(gauge));
 
             MemoryMap.FlightData.data.RadioAltPilot = 0;
             MemoryMap.FlightData.write();
             gauge.Tick();
             gauge.Tick();
-            Assert.Equal(0, gauge.Value("SADAP1Light"));
-            Assert.Equal(0, gauge.Value("SADAP2Light"));
+            Assert.Equal("0 0", lights(gauge));
 
             set("");
             MemoryMap.FlightData.data.RadioAltPilot = 100;
@@ -151,8 +158,7 @@ public class GaugeTests
             MemoryMap.FlightData.write();
             gauge.Tick();
             gauge.Tick();
-            Assert.Equal(0, gauge.Value("SADAP1Light"));
-            Assert.Equal(0, gauge.Value("SADAP2Light"));
+            Assert.Equal("0 0", lights(gauge));
         }
     }
 
