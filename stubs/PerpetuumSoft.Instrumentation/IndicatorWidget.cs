@@ -53,16 +53,16 @@ namespace PerpetuumSoft.Instrumentation.Windows.Forms
         /// </summary>
         public Element GetElementAt(int x, int y)
         {
-            PointF point = new PointF((float)(x / zoomScale), (float)(y / zoomScale));
-            Element element = Instrument.root;
+            return innermost(Instrument.root, new PointF((float)(x / zoomScale), (float)(y / zoomScale)));
+        }
+
+        private static Element innermost(Element element, PointF point)
+        {
             for (int i = element.children.Count - 1; i >= 0; i--)
             {
                 Element child = element.children[i];
                 if (child.Visible && child.bounds.Contains(point))
-                {
-                    element = child;
-                    i = element.children.Count;
-                }
+                    return innermost(child, point);
             }
             return element;
         }
