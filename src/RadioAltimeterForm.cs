@@ -390,7 +390,7 @@ public sealed class RadioAltimeterForm : Form
         else
         {
             steppingGroup.Visible = InstrumentSettings.showBezel;
-            if (steppingGroup.Visible)
+            if (!steppingGroup.Visible)
                 bezelMenuItem.Text = "Show 100 ft Stepping";
             else
                 bezelMenuItem.Text = "Hide 100 ft Stepping";
@@ -903,16 +903,16 @@ public sealed class RadioAltimeterForm : Form
 
     private void bezelMenuItem_Click(object sender, System.EventArgs e)
     {
-        // Stores the state opposite to the item text, then reapplies it through setDHStates. When
+        // Stores the state that the item text names, then reapplies it through setDHStates. When
         // the item ends up unchecked, the section is written with a null key and value instead of
         // a state.
         if (bezelMenuItem.Checked && bezelMenuItem.Text == "Show 100 ft Stepping")
         {
-            IniFiles.WriteInstrumentIni("Stepping State Positions", "Stepping", false.ToString());
+            IniFiles.WriteInstrumentIni("Stepping State Positions", "Stepping", true.ToString());
         }
         else if (bezelMenuItem.Checked && bezelMenuItem.Text == "Hide 100 ft Stepping")
         {
-            IniFiles.WriteInstrumentIni("Stepping State Positions", "Stepping", true.ToString());
+            IniFiles.WriteInstrumentIni("Stepping State Positions", "Stepping", false.ToString());
         }
         else
         {

@@ -313,6 +313,7 @@ public class GaugeTests
         {
             Group bezel = gauge.Element<Group>("Bezel");
             Assert.False(bezel.Visible);
+            Assert.Equal("Show 100 ft Stepping", gauge.Item("key2").Text);
             gauge.Item("key2").PerformClick();
             Assert.True(bezel.Visible);
             Assert.Contains("Stepping=True", gauge.Ini);
