@@ -715,7 +715,7 @@ public sealed class RadioAltimeterForm : Form
             if (simulator != MemoryMap.MiscData.data.Simulator)
             {
                 simulator = MemoryMap.MiscData.data.Simulator;
-                setBackLightOn(simulator == StringLookup.Get(-923243204));
+                setBackLightOn(steppingGroup.Visible && simulator == StringLookup.Get(-923243204));
             }
 
             double temp2, temp;

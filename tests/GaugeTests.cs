@@ -171,6 +171,15 @@ public class GaugeTests
             Assert.False(gauge.Element<Slider>("ResetButton").Visible);
             set(SplineSimulator);
             gauge.Tick();
+            // The stepping is hidden, so the backlight stays off.
+            Assert.False(gauge.Element<Scale>("IntegralLighting").Visible);
+
+            gauge.Item("key2").PerformClick();
+            set("");
+            gauge.Tick();
+            Assert.False(gauge.Element<Slider>("ResetButton").Visible);
+            set(SplineSimulator);
+            gauge.Tick();
             Assert.True(gauge.Element<Slider>("ResetButton").Visible);
             Assert.True(gauge.Element<Scale>("IntegralLighting").Visible);
         }
