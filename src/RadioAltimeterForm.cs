@@ -514,8 +514,9 @@ public sealed class RadioAltimeterForm : Form
     private void setLEDValue(double val)
     {
         // Splits the rounded value into four right-aligned digits. For example, 1234 gives 1,2,3,4
-        // and 57 gives 0,0,5,7. A string of any other length leaves every digit at 0.
-        val = Math.Round(val);
+        // and 57 gives 0,0,5,7. A value below 0 reads 0,0,0,0, and a string of any other length
+        // leaves every digit at 0.
+        val = Math.Max(Math.Round(val), 0.0);
         string s1 = val.ToString();
         string first = "0";
         string last = "0";

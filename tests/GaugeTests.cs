@@ -99,6 +99,11 @@ public class GaugeTests
             MemoryMap.FlightData.write();
             gauge.Tick();
             Assert.Equal("0057", digits(gauge));
+
+            MemoryMap.FlightData.data.RadioAltPilot = -5;
+            MemoryMap.FlightData.write();
+            gauge.Tick();
+            Assert.Equal("0000", digits(gauge));
         }
     }
 
