@@ -349,7 +349,7 @@ public sealed class RadioAltimeterForm : Form
         pihda_cli_bug_slider = this.indicatorWidget1.Instrument.GetObject("VCLighting") as Slider;
         // Handlers are attached before initialize sets the maxima. Until then, cmdMaximum and
         // cliMaximum are 0.
-        dh_slider.ValueChanged += new PerpetuumSoft.Framework.Model.PropertyEventHandler(sliderChangedHandler);
+        dh_slider.ValueChanged += new PerpetuumSoft.Framework.Model.PropertyEventHandler(dh_slider_ValueChanged);
         pihda_cli_bug_slider.ValueChanged += new PerpetuumSoft.Framework.Model.PropertyEventHandler(pihda_cli_ValueChanged);
         // setDHStates needs steppingGroup, so it must run after the element lookups above.
         setDHStates();
@@ -499,7 +499,7 @@ public sealed class RadioAltimeterForm : Form
         lockPosition = alwaysLockPositionMenuItem.Checked;
     }
 
-    private void corkscrewTimer_Tick(object sender, EventArgs e)
+    private void simulatorTimer_Tick(object sender, EventArgs e)
     {
         // The needle only moves while glide steps remain. Each step also refreshes the digit
         // readout.
@@ -596,7 +596,7 @@ public sealed class RadioAltimeterForm : Form
 
 
 
-    void sliderChangedHandler(object sender, EventArgs e)
+    void dh_slider_ValueChanged(object sender, EventArgs e)
     {
 
         double dh_value = dh_slider.Value;
@@ -729,7 +729,7 @@ public sealed class RadioAltimeterForm : Form
             // one starts.
             if (temp != temp2)
             {
-                // A new radio altitude starts a glide that corkscrewTimer_Tick plays out in steps
+                // A new radio altitude starts a glide that simulatorTimer_Tick plays out in steps
                 // of 50 ms. For example, a needle at 100, a new value of 150 and a count of 10
                 // give steps of 5 ft over 500 ms.
                 increment_count = steppingIncrementCount;
@@ -885,12 +885,12 @@ public sealed class RadioAltimeterForm : Form
         govtJoint.Visible = s && steppingGroup.Visible;
     }
 
-    private void keyhandler(object sender, MouseEventArgs e)
+    private void indicatorWidget1_MouseMove(object sender, MouseEventArgs e)
     {
-        Element element1 = indicatorWidget1.GetElementAt(e.X, e.Y);
+        Element element = indicatorWidget1.GetElementAt(e.X, e.Y);
         // Over the named reference elements, the hand cursor shows and the context menu is
         // removed.
-        if ((string.Compare(element1.Name, "Ref") == 0) || (string.Compare(element1.Name, "hre") == 0) || (string.Compare(element1.Name, "ref find") == 0))
+        if ((string.Compare(element.Name, "Ref") == 0) || (string.Compare(element.Name, "hre") == 0) || (string.Compare(element.Name, "ref find") == 0))
         {
             indicatorWidget1.ContextMenuStrip = null;
             this.Cursor = Cursors.Hand;
@@ -956,7 +956,7 @@ public sealed class RadioAltimeterForm : Form
         // simulatorTimer
         // 
         this.simulatorTimer.Interval = 50;
-        this.simulatorTimer.Tick += new System.EventHandler(this.corkscrewTimer_Tick);
+        this.simulatorTimer.Tick += new System.EventHandler(this.simulatorTimer_Tick);
         // 
         // indicatorWidget1
         // 
@@ -974,7 +974,7 @@ public sealed class RadioAltimeterForm : Form
         this.indicatorWidget1.TabIndex = 2;
         this.indicatorWidget1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.indicatorWidget1_KeyDown);
         this.indicatorWidget1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.indicatorWidget1_MouseDown);
-        this.indicatorWidget1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.keyhandler);
+        this.indicatorWidget1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.indicatorWidget1_MouseMove);
         this.indicatorWidget1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.indicatorWidget1_MouseUp);
         // 
         // menuStrip

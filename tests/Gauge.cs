@@ -84,7 +84,7 @@ sealed class Gauge : IDisposable
     {
         Call(Form, "serialCommTimerStuff", null, EventArgs.Empty);
         for (int i = 0; i < InstrumentSettings.defaultStepping; i++)
-            Call(Form, "corkscrewTimer_Tick", null, EventArgs.Empty);
+            Call(Form, "simulatorTimer_Tick", null, EventArgs.Empty);
     }
 
     /// <summary>

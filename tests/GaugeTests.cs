@@ -89,7 +89,7 @@ public class GaugeTests
             MemoryMap.FlightData.data.RadioAltPilot = 1234;
             MemoryMap.FlightData.write();
             Gauge.Call(gauge.Form, "serialCommTimerStuff", null, EventArgs.Empty);
-            Gauge.Call(gauge.Form, "corkscrewTimer_Tick", null, EventArgs.Empty);
+            Gauge.Call(gauge.Form, "simulatorTimer_Tick", null, EventArgs.Empty);
             Assert.Equal(123.4, gauge.Value("Hundreds"), 6);
             gauge.Tick();
             Assert.Equal(1234, gauge.Value("Hundreds"), 6);
