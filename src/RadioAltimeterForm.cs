@@ -33,10 +33,10 @@ public sealed class RadioAltimeterForm : Form
     //Instrument elements
     private Slider slew_slider;
     private Slider units_slider;
-    private Slider hundreds_slider;
-    private Slider tensthousands_slider;
-    private Slider thousands_slider;
-    private Slider hundredthousands_slider;
+    private Slider thousandsDigit_slider;
+    private Slider hundredsDigit_slider;
+    private Slider tensDigit_slider;
+    private Slider unitsDigit_slider;
     private static Slider pass_alt_slider;
     private static Slider pilotBug_slider;
     private Slider sadapt1_slider;
@@ -330,10 +330,10 @@ public sealed class RadioAltimeterForm : Form
 
         this.slew_slider = this.indicatorWidget1.Instrument.GetObject("Hundreds") as Slider;
         this.units_slider = this.indicatorWidget1.Instrument.GetObject("Tens") as Slider;
-        this.hundreds_slider = this.indicatorWidget1.Instrument.GetObject("Hundreds1") as Slider;
-        this.tensthousands_slider = this.indicatorWidget1.Instrument.GetObject("Tens1") as Slider;
-        this.thousands_slider = this.indicatorWidget1.Instrument.GetObject("Units1") as Slider;
-        this.hundredthousands_slider = this.indicatorWidget1.Instrument.GetObject("Hundreds2") as Slider;
+        this.thousandsDigit_slider = this.indicatorWidget1.Instrument.GetObject("Hundreds1") as Slider;
+        this.hundredsDigit_slider = this.indicatorWidget1.Instrument.GetObject("Tens1") as Slider;
+        this.tensDigit_slider = this.indicatorWidget1.Instrument.GetObject("Units1") as Slider;
+        this.unitsDigit_slider = this.indicatorWidget1.Instrument.GetObject("Hundreds2") as Slider;
         pass_alt_slider = this.indicatorWidget1.Instrument.GetObject("PassAltSetting") as Slider;
         sadapt1_slider = this.indicatorWidget1.Instrument.GetObject("SADAP1Light") as Slider;
         pilotBug_slider = this.indicatorWidget1.Instrument.GetObject("ResetButton") as Slider;
@@ -517,38 +517,38 @@ public sealed class RadioAltimeterForm : Form
         // and 57 gives 0,0,5,7. A value below 0 reads 0,0,0,0, and a string of any other length
         // leaves every digit at 0.
         val = Math.Max(Math.Round(val), 0.0);
-        string s1 = val.ToString();
-        string first = "0";
-        string last = "0";
-        string middle = "0";
-        string middle1 = "0";
+        string digits = val.ToString();
+        string thousands = "0";
+        string units = "0";
+        string hundreds = "0";
+        string tens = "0";
 
-        if (s1.Length == 4)
+        if (digits.Length == 4)
         {
-            first = s1.Substring(0, 1);
-            middle = s1.Substring(1, 1);
-            middle1 = s1.Substring(2, 1);
-            last = s1.Substring(3, 1);
+            thousands = digits.Substring(0, 1);
+            hundreds = digits.Substring(1, 1);
+            tens = digits.Substring(2, 1);
+            units = digits.Substring(3, 1);
         }
-        else if (s1.Length == 3)
+        else if (digits.Length == 3)
         {
-            middle = s1.Substring(0, 1);
-            middle1 = s1.Substring(1, 1);
-            last = s1.Substring(2, 1);
+            hundreds = digits.Substring(0, 1);
+            tens = digits.Substring(1, 1);
+            units = digits.Substring(2, 1);
         }
-        else if (s1.Length == 2)
+        else if (digits.Length == 2)
         {
-            middle1 = s1.Substring(0, 1);
-            last = s1.Substring(1, 1);
+            tens = digits.Substring(0, 1);
+            units = digits.Substring(1, 1);
         }
-        else if (s1.Length == 1)
+        else if (digits.Length == 1)
         {
-            last = s1;
+            units = digits;
         }
-        this.hundreds_slider.Value = System.Convert.ToDouble(first);
-        this.tensthousands_slider.Value = System.Convert.ToDouble(middle);
-        this.thousands_slider.Value = System.Convert.ToDouble(middle1);
-        this.hundredthousands_slider.Value = System.Convert.ToDouble(last);
+        this.thousandsDigit_slider.Value = System.Convert.ToDouble(thousands);
+        this.hundredsDigit_slider.Value = System.Convert.ToDouble(hundreds);
+        this.tensDigit_slider.Value = System.Convert.ToDouble(tens);
+        this.unitsDigit_slider.Value = System.Convert.ToDouble(units);
     }
 
     private void cmdIncUpDown(string s)
