@@ -75,8 +75,8 @@ public sealed class RadioAltimeterForm : Form
     /// <summary>
     /// These start at 0, so the first move to the maximum counts as a wrap.
     /// </summary>
-    private double cmdMaxPrev = 0.0;
-    private double cliMaxPrev = 0.0;
+    private double cmdPrevValue = 0.0;
+    private double cliPrevValue = 0.0;
 
     //Context Menu elements
     private ContextMenuStrip menuStrip;
@@ -603,18 +603,18 @@ public sealed class RadioAltimeterForm : Form
         string value_type = "";
 
         //Check if we are going from min to max or max to min
-        if ((dh_value == cmdMaximum) && (cmdMaxPrev == 0.0))
+        if ((dh_value == cmdMaximum) && (cmdPrevValue == 0.0))
             value_type = "up";
-        else if ((dh_value == 0.0) && (cmdMaxPrev == cmdMaximum))
+        else if ((dh_value == 0.0) && (cmdPrevValue == cmdMaximum))
             value_type = "down";
-        else if (cmdMaxPrev > dh_value)
+        else if (cmdPrevValue > dh_value)
             value_type = "up";
-        else if (cmdMaxPrev < dh_value)
+        else if (cmdPrevValue < dh_value)
             value_type = "down";
 
         // The previous value is stored before any command is sent. The next change is then
         // compared with this one even if sending fails.
-        cmdMaxPrev = dh_value;
+        cmdPrevValue = dh_value;
 
         if ((value_type == "up") && (simulator == StringLookup.Get(-923243204)))
         {
@@ -665,16 +665,16 @@ public sealed class RadioAltimeterForm : Form
         string value_type = "";
 
         //Check if we are going from min to max or max to min
-        if ((pihda_value == cliMaximum) && (cliMaxPrev == 0.0))
+        if ((pihda_value == cliMaximum) && (cliPrevValue == 0.0))
             value_type = "up";
-        else if ((pihda_value == 0.0) && (cliMaxPrev == cliMaximum))
+        else if ((pihda_value == 0.0) && (cliPrevValue == cliMaximum))
             value_type = "down";
-        else if (cliMaxPrev > pihda_value)
+        else if (cliPrevValue > pihda_value)
             value_type = "up";
-        else if (cliMaxPrev < pihda_value)
+        else if (cliPrevValue < pihda_value)
             value_type = "down";
 
-        cliMaxPrev = pihda_value;
+        cliPrevValue = pihda_value;
 
         if ((value_type == "up") && (simulator == StringLookup.Get(-923243204)))
         {
