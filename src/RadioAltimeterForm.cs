@@ -875,14 +875,12 @@ public sealed class RadioAltimeterForm : Form
 
     private void setBackLightOn(bool s)
     {
-        Slider generalLightingSliderElement = this.indicatorWidget1.Instrument.GetObject("ResetButton") as Slider;
-        Scale scheduledDashLightingScale = this.indicatorWidget1.Instrument.GetObject("IntegralLighting") as Scale;
-        Joint govtJoint = this.indicatorWidget1.Instrument.GetObject("CLIBug") as Joint;
+        Scale integralLightingScale = this.indicatorWidget1.Instrument.GetObject("IntegralLighting") as Scale;
 
-        generalLightingSliderElement.Visible = s;
-        scheduledDashLightingScale.Visible = s;
+        pilotBug_slider.Visible = s;
+        integralLightingScale.Visible = s;
         // The CLI bug joint shows only when both the backlight and the stepping group are visible.
-        govtJoint.Visible = s && steppingGroup.Visible;
+        pihda_cli_bug_joint.Visible = s && steppingGroup.Visible;
     }
 
     private void indicatorWidget1_MouseMove(object sender, MouseEventArgs e)
