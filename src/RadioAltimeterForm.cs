@@ -193,7 +193,7 @@ public sealed class RadioAltimeterForm : Form
         {
             // One standard wheel notch is 120, and 120 / 1000 / 16 = 0.0075. That is the same step
             // as the keypad keys.
-            double delta = (double)e.Delta / 1000.0 / 16.0;
+            double delta = e.Delta / 1000.0 / 16.0;
             zoomScale += delta;
             setZoomScaleSize(zoomScale);
             setFormPositionAndZoomScale();
@@ -237,12 +237,12 @@ public sealed class RadioAltimeterForm : Form
         int y = modScreen.Bounds.Y;
 
         //get relative coordinates
-        int forX = (int)Location.X - x;
-        int forY = (int)Location.Y - y;
+        int formX = Location.X - x;
+        int formY = Location.Y - y;
 
         IniFiles.WriteInstrumentIni("Screen Position", "Screen Index", screenIndex.ToString());
-        IniFiles.WriteInstrumentIni("Screen Position", "X", forX.ToString());
-        IniFiles.WriteInstrumentIni("Screen Position", "Y", forY.ToString());
+        IniFiles.WriteInstrumentIni("Screen Position", "X", formX.ToString());
+        IniFiles.WriteInstrumentIni("Screen Position", "Y", formY.ToString());
 
         IniFiles.WriteInstrumentIni("Screen Position", "LockPosition", alwaysLockPositionMenuItem.Checked.ToString());
         IniFiles.WriteInstrumentIni("Zoom Scale", "Zoom", zoomScale.ToString());
@@ -444,7 +444,7 @@ public sealed class RadioAltimeterForm : Form
                     // WM_NCLBUTTONDOWN (0xA1) with HTCAPTION (2) makes Windows treat the press as
                     // a press on a title bar, so the borderless form can be dragged.
                     // ReleaseCapture must come first so the widget gives up the mouse.
-                    SendMessage(this.Handle, 0xA1, (int)(2), 0);
+                    SendMessage(this.Handle, 0xA1, 2, 0);
                 }
             }
         }
